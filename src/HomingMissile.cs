@@ -51,5 +51,10 @@ public class HomingMissile : MonoBehaviour {
 		// Any hit removes the missile after a short delay.
 		Destroy(gameObject, 0.1f);
 	}
+	
+	// MissileCollider forwards the hit of the child that holds the body and collider.
+	void ChildCollision(){
+		Destroy(gameObject, 0.1f);
+	}
 
 }

@@ -18,8 +18,8 @@ public class LifeDisplay : MonoBehaviour {
 		
         // 125 seconds shows as "02:05".
         string mins = Mathf.Floor(f / 60).ToString("00");
-        // Rounds rather than floors, so 59.6 seconds shows as "60".
-        string secs = (f % 60).ToString("00");
+        // Floored, so 59.6 seconds shows as "59".
+        string secs = Mathf.Floor(f % 60).ToString("00");
         
 		currentTime.text = mins+":"+secs;
 	}

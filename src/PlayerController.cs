@@ -248,14 +248,14 @@ public class PlayerController : MonoBehaviour {
 		// not stick to it.
 		if(touchedLeft){
 			if(_rigidBody.velocity.y < -0.1f){
-				if(hor > 0f){
+				if(hor < 0f){
 					hor = 0f;
 				}
 			}
 		}
 		if(touchedRight){
 			if(_rigidBody.velocity.y < -0.1f){
-				if(hor < 0f){
+				if(hor > 0f){
 					hor = 0f;
 				}
 			}

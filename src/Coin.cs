@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class Coin : MonoBehaviour {
+	
+	public void DestroySelf(){
+		Destroy(gameObject);
+	}
+}
