@@ -1,7 +1,5 @@
-// The start: plays from the menu on commands read from standard input, one a line, and prints a
-// status line after each. "KEYS FRAMES" holds the keys (KeyCode names joined by +, or none) for that
-// many frames; "send OBJECT MESSAGE [VALUE]" sends a message as a click, a touch button or the
-// system would, then runs one frame. The player prefs are kept in playerprefs.txt.
+// The start: plays from the menu on the commands of the README, read from standard input, and prints
+// a status line after each.
 using System;
 using System.Linq;
 using UnityEngine;

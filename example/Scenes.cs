@@ -113,12 +113,12 @@ public static class Scenes {
 		particles.jumpParticle = new GameObject("JumpParticle");
 		particles.landParticle = new GameObject("LandParticle");
 		particles.climbParticle = new GameObject("ClimbParticle");
-		Child("Light", player.transform, at + new Vector3(0, 0.5f, -1)).AddComponent<Light>();
+		Child("Light", player.transform, new Vector3(0, 0.5f, -1)).AddComponent<Light>();
 		PlayerController controller = player.AddComponent<PlayerController>();
 		controller.useKeyboard = true;
 		controller.groundLayer = groundLayer;
 		controller.dieParticle = new GameObject("DieParticle");
-		controller.groundCheck = Child("GroundCheck", player.transform, at).transform;
+		controller.groundCheck = Child("GroundCheck", player.transform, Vector3.zero).transform;
 		controller.jumpForce = 300;
 		controller.walkSpeed = 40;
 		controller.maxVelX = 5;
@@ -131,10 +131,10 @@ public static class Scenes {
 		return box;
 	}
 
-	static GameObject Child(string name, Transform parent, Vector3 at){
+	static GameObject Child(string name, Transform parent, Vector3 local){
 		GameObject child = new GameObject(name);
 		child.transform.parent = parent;
-		child.transform.position = at;
+		child.transform.localPosition = local;
 		return child;
 	}
 

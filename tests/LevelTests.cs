@@ -137,15 +137,21 @@ public class LevelTests {
 	}
 
 	[Fact]
-	public void Helper_adds_a_line_and_sounds_play_by_name(){
+	public void Helper_adds_a_line_each_call(){
 		Start("Level_1_1");
 		Send("Helper", "UpdateText", "a");
 		Send("Helper", "UpdateText", "b");
 		Assert.Equal("\na\nb", GameObject.Find("Helper").GetComponent<TextMesh>().text);
+	}
+
+	[Fact]
+	public void A_sound_plays_the_clip_of_its_name_at_its_volume(){
+		Start("Level_1_1");
+		TextWriter console = Console.Out;
 		StringWriter output = new StringWriter();
 		Console.SetOut(output);
 		SoundManager.instance.PlayingSound("koin", 0.6f);
-		Console.SetOut(new StreamWriter(Console.OpenStandardOutput()){ AutoFlush = true });
+		Console.SetOut(console);
 		Assert.Equal("sound koin 0.6", output.ToString().Trim());
 	}
 }

@@ -17,6 +17,9 @@ public class MenuAndLifeTests {
 		Assert.Equal("1_1 1_3 2_1 3_1 4_1", string.Join(" ", Global.gAllLevels.Where(b => !b.locked).Select(b => b.level)));
 		Assert.All(Global.gAllLevels, b => Assert.Equal(b.locked, b.GetComponentsInChildren<Transform>(true).Any(t => t.gameObject.name == "Locker(Clone)")));
 		Send("LevelManager", "ShowButtons");
+		Send("LevelManager", "HideButtons");
+		Assert.Null(GameObject.Find("1_1"));
+		Send("LevelManager", "ShowButtons");
 		Assert.Null(GameObject.Find("TapToPlay"));
 		Send("1_2", "OnMouseDown");
 		Assert.Equal("Menu", Application.loadedLevelName);
