@@ -47,7 +47,7 @@ namespace UnityEngine {
 		public static Vector2 gravity = new Vector2(0, -9.81f);
 		internal static HashSet<(Collider2D, Collider2D)> contacts = new HashSet<(Collider2D, Collider2D)>();
 
-		static IEnumerable<Collider2D> Colliders(int mask) => Host.objects.Where(o => o.Live && (mask & 1 << o.layer) != 0).SelectMany(o => o.components.OfType<Collider2D>()).ToList();
+		static List<Collider2D> Colliders(int mask) => Host.objects.Where(o => o.Live && (mask & 1 << o.layer) != 0).SelectMany(o => o.components.OfType<Collider2D>()).ToList();
 
 		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask){
 			foreach(Collider2D c in Colliders(layerMask)){
@@ -74,7 +74,7 @@ namespace UnityEngine {
 		internal static void Step(){
 			float dt = Time.deltaTime;
 			var now = new HashSet<(Collider2D, Collider2D)>();
-			List<Collider2D> all = Colliders(-1).ToList();
+			List<Collider2D> all = Colliders(-1);
 			foreach(Rigidbody2D body in Host.objects.Where(o => o.Live).SelectMany(o => o.components.OfType<Rigidbody2D>()).ToList()){
 				body.velocity += (gravity * body.gravityScale + body.force) * dt;
 				body.force = Vector2.zero;
