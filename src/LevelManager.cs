@@ -34,8 +34,7 @@ public class LevelManager : MonoBehaviour {
 			for(int j = 0; j < buttons.Length; j++){
 				buttons[j].level = (i+1).ToString()+"_"+(j+1).ToString();
 				// A level with no stored value counts as locked.
-				int lock_ = PlayerPrefs.GetInt("Level_"+buttons[j].level+"_locked", 1);
-				buttons[j].locked = lock_ == 1 ? true : false ;
+				buttons[j].locked = PlayerPrefs.GetInt("Level_"+buttons[j].level+"_locked", 1) == 1;
 							
 				if(buttons[j].locked){
 					GameObject obj = Instantiate(locker, Vector3.zero, Quaternion.identity) as GameObject;

@@ -66,8 +66,7 @@ public class LifeManager : MonoBehaviour {
 			Global.currentLife = PlayerPrefs.GetInt("Life", 3);
 			
 			// the datetime that user left.
-			long temp = Convert.ToInt64(PlayerPrefs.GetString("LastTime", System.DateTime.Now.ToBinary().ToString()));
-			DateTime oldDate = DateTime.FromBinary(temp);
+			DateTime oldDate = DateTime.FromBinary(Convert.ToInt64(PlayerPrefs.GetString("LastTime", System.DateTime.Now.ToBinary().ToString())));
 			
 			
 			TimeSpan difference = currentDate.Subtract(oldDate);
