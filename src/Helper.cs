@@ -15,8 +15,8 @@ public class Helper : MonoBehaviour {
 	/// <summary>
 	/// Each call appends on a new line, so the text only grows; nothing here ever clears it.
 	/// </summary>
-	public void UpdateText(string te){
-		myText += "\n"+te;
+	public void UpdateText(string text){
+		myText += "\n"+text;
 		tm.text = myText;
 	}
 	// Update is called once per frame

@@ -26,7 +26,7 @@ public class PlayerController : MonoBehaviour {
 	public bool jumpingTrust;
 	public float hor;
 	
-	private Vector3 tempScale;
+	private Vector3 originalScale;
 	private RaycastHit2D hit;
 	private Transform light;
 	
@@ -49,7 +49,7 @@ public class PlayerController : MonoBehaviour {
 		_transform = transform;
 		_animator = GetComponent<Animator>();
 		// Original scale is kept so facing left only negates x and facing right restores it.
-		tempScale = _transform.localScale;
+		originalScale = _transform.localScale;
 	}
 	
 	// Use this for initialization
@@ -185,13 +185,13 @@ public class PlayerController : MonoBehaviour {
 	
 	void FaceRight(){
 		right = true;
-		_transform.localScale = tempScale;
+		_transform.localScale = originalScale;
 		
 	}
 	
 	void FaceLeft(){
 		right = false;
-		_transform.localScale = new Vector3(-tempScale.x,tempScale.y, tempScale.z);
+		_transform.localScale = new Vector3(-originalScale.x,originalScale.y, originalScale.z);
 	}
 	
 	void FixedUpdate () {
